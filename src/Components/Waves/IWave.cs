@@ -1,0 +1,10 @@
+namespace TroubleInEuclidea.Components.Waves
+{
+    internal interface IWave
+    {
+        int Count
+        {
+            set;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace TroubleInEuclidea.Structure {
+    enum DifficultyLevel {
+        Noob,
+
+        Amateur,
+
+        Skilled,
+
+        Addict,
+
+        Gentleman,
+
+        Korean
+    }
+}

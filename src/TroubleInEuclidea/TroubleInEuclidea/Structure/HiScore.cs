@@ -1,0 +1,7 @@
+namespace TroubleInEuclidea.Structure
+{
+    public class HiScore
+    {
+        public int Score;
+    }
+}
