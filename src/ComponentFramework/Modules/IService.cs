@@ -1,0 +1,6 @@
+namespace ComponentFramework.Modules
+{
+    internal interface IService
+    {
+    }
+}
