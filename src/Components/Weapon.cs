@@ -118,6 +118,10 @@ namespace TroubleInEuclidea.Components
 
                     // Explode the enemy
                     Core.LoadComponent(new ExplodingShip(Core, enemy));
+
+                    instances.EnableMiniMesh(bullet.Id, false);
+                    bullets.Remove(bullet);
+                    continue;
                 }
 
                 instances.SetPosition(currentPosition.x, currentPosition.y, 0, bullet.Id);
