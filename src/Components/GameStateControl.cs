@@ -45,11 +45,11 @@ namespace TroubleInEuclidea.Components
 
         public override void Update(TimeSpan elapsedTime)
         {
+            int count = 0;
+            InputEngine.GetKeyBuffer(data, ref count);
             if (PlayerState.Lives > 0)
             {
                 // start/resume our game with 'enter'
-                int count = 0;
-                InputEngine.GetKeyBuffer(data, ref count);
                 for (int i = 0; i < count; i++)
                 {
                     var item = data[i];
