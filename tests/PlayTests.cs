@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using MTV3D65;
 using TroubleInEuclidea.Components.Enemies;
@@ -74,7 +75,7 @@ namespace TroubleInEuclidea.Tests
         }
 
         [Fact]
-        public void AnExtraLifeComesOncePastTenThousandPoints()
+        public void AnExtraLifeComesOncePastTenThousandPointsInEveryGame()
         {
             using (var game = new GameRun())
             {
@@ -82,7 +83,17 @@ namespace TroubleInEuclidea.Tests
                 game.State.PlayerState.Score = 10025;
                 game.Run(0.1);
                 Assert.Equal(5, game.State.PlayerState.Lives);
+
+                // A game over, then Space starts the next game
+                game.State.PlayerState.Lives = 1;
+                game.Add<ParallelogramEnemy>(0, 0);
+                game.Run(3.2);
+                game.StartGame();
+                game.State.PlayerState.Score = 10025;
+                game.Run(0.1);
+                Assert.Equal(5, game.State.PlayerState.Lives);
             }
+            File.Delete("HiScore.xml");
         }
 
         [Fact]

@@ -51,6 +51,8 @@ namespace TroubleInEuclidea.Components
         public override void Update(TimeSpan elapsedTime)
         {
             // Award a life every 10,000 points
+            if (PlayerState.Score < lastScore)
+                lastScore = 0;
             if (PlayerState.Score > lastScore + 10000)
             {
                 PlayerState.Lives++;
