@@ -38,14 +38,14 @@ namespace TroubleInEuclidea.Components
                 var speed = ship is Player
                     ? RandomHelper.Between(1, 4) : RandomHelper.Between(0.5, 1.5);
 
-                particles.CreateEmitter(CONST_TV_EMITTERTYPE.TV_SPHERE, count);
+                particles.CreateEmitter(CONST_TV_EMITTERTYPE.TV_EMITTER_BILLBOARD, count);
                 particles.SetBillboard(i, TextureFactory.LoadTexture("Fragment" + i + ".dds"), 0.25f, 0.25f);
-                particles.SetEmitterAlphaBlending(i, CONST_TV_PARTICLECHANGE.TV_STARTCHANGE,
-                    CONST_TV_BLENDINGMODE.TV_ALPHABLENDING);
+                particles.SetEmitterAlphaBlending(i, CONST_TV_PARTICLECHANGE.TV_CHANGE_ALPHA,
+                    CONST_TV_BLENDINGMODE.TV_BLEND_ALPHA);
                 particles.SetEmitterAlphaTest(i, false);
                 particles.SetEmitterSpeed(i, i);
                 particles.SetEmitterPower(i, speed, 1.5f);
-                particles.SetEmitterShape(i, CONST_TV_EMITTERSHAPE.TV_HEMISPHERICEMITTER);
+                particles.SetEmitterShape(i, CONST_TV_EMITTERSHAPE.TV_EMITTERSHAPE_SPHERE);
                 particles.SetEmitterSphereRadius(i, (ship.Size.x + ship.Size.y) / 3);
                 particles.SetEmitterPosition(i, Vector2.ToVector3(ship.Position));
                 particles.SetEmitterDirection(i, true, Vector2.ToVector3(Vector2.Normalize(ship.Velocity)),

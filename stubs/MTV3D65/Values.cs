@@ -127,26 +127,23 @@ namespace MTV3D65
     public enum CONST_TV_BLENDINGMODE
     {
         TV_BLEND_ALPHA,
-        TV_BLEND_ADDALPHA,
-        TV_ALPHABLENDING
+        TV_BLEND_ADDALPHA
     }
 
     public enum CONST_TV_EMITTERTYPE
     {
         TV_EMITTER_POINTSPRITE,
-        TV_SPHERE
+        TV_EMITTER_BILLBOARD
     }
 
     public enum CONST_TV_PARTICLECHANGE
     {
-        TV_CHANGE_ALPHA,
-        TV_STARTCHANGE
+        TV_CHANGE_ALPHA
     }
 
     public enum CONST_TV_EMITTERSHAPE
     {
-        TV_EMITTERSHAPE_SPHERE,
-        TV_HEMISPHERICEMITTER
+        TV_EMITTERSHAPE_SPHERE
     }
 
     public enum CONST_TV_RENDERSURFACEFORMAT
