@@ -10,7 +10,7 @@ namespace TroubleInEuclidea.Components
     [AutoLoad]
     internal class Borders : Component
     {
-        private const float CornerSize = 0.25f;
+        private const float Faint = 0.25f;
 
         public Borders(ICore core)
             : base(core)
@@ -18,32 +18,32 @@ namespace TroubleInEuclidea.Components
 
         public override void Initialize()
         {
-            var top = SpriteFactory.CreateSprite("contour", new TV_COLOR(CornerSize, 1.0f, CornerSize, 0.15f));
-            top.SetPosition(-LevelState.Size.x / 2, 0, 0);
-            top.SetScale(0.1f, LevelState.Size.y - 0.5f, 1);
-            top.SetTextureModEnable(true);
-            top.SetTextureModTranslationScale(0, 0, 0, 17.5f);
-            meshes.Add(top);
-
-            var left = top.Duplicate();
-            left.SetPosition(LevelState.Size.x / 2, 0, 0);
+            var left = SpriteFactory.CreateSprite("contour", new TV_COLOR(Faint, 1.0f, Faint, 0.15f));
+            left.SetPosition(-LevelState.Size.x / 2, 0, 0);
+            left.SetScale(0.1f, LevelState.Size.y - 0.5f, 1);
+            left.SetTextureModEnable(true);
+            left.SetTextureModTranslationScale(0, 0, 0, 17.5f);
             meshes.Add(left);
 
-            var bottom = left.Duplicate();
-            bottom.SetScale(0.1f, LevelState.Size.x - 0.5f, 1);
-            bottom.SetTextureModTranslationScale(0, 0, 0, (17.5f / LevelState.Size.y) * LevelState.Size.x);
-            bottom.SetRotation(0, 0, MathHelper.HalfPi);
-            bottom.SetPosition(0, LevelState.Size.y / 2, 0);
-            meshes.Add(bottom);
-
-            var right = bottom.Duplicate();
-            right.SetScale(0.1f, LevelState.Size.x - 1, 1);
-            right.SetRotation(0, 0, -MathHelper.HalfPi);
-            right.SetPosition(0, -LevelState.Size.y / 2, 0);
+            var right = left.Duplicate();
+            right.SetPosition(LevelState.Size.x / 2, 0, 0);
             meshes.Add(right);
 
+            var top = right.Duplicate();
+            top.SetScale(0.1f, LevelState.Size.x - 0.5f, 1);
+            top.SetTextureModTranslationScale(0, 0, 0, (17.5f / LevelState.Size.y) * LevelState.Size.x);
+            top.SetRotation(0, 0, MathHelper.HalfPi);
+            top.SetPosition(0, LevelState.Size.y / 2, 0);
+            meshes.Add(top);
 
-            var topLeftCorner = SpriteFactory.CreateSprite("corner", new TV_COLOR(CornerSize, 1.0f, CornerSize, CornerSize));
+            var bottom = top.Duplicate();
+            bottom.SetScale(0.1f, LevelState.Size.x - 1, 1);
+            bottom.SetRotation(0, 0, -MathHelper.HalfPi);
+            bottom.SetPosition(0, -LevelState.Size.y / 2, 0);
+            meshes.Add(bottom);
+
+
+            var topLeftCorner = SpriteFactory.CreateSprite("corner", new TV_COLOR(Faint, 1.0f, Faint, Faint));
             topLeftCorner.SetPosition(-LevelState.Size.x / 2, LevelState.Size.y / 2, 0);
             topLeftCorner.SetScale(0.375f, 0.375f, 1);
             meshes.Add(topLeftCorner);
