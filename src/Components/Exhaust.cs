@@ -51,16 +51,16 @@ namespace TroubleInEuclidea.Components
                 float dy = (float)Math.Sin(PlayerState.Theta + (float)Math.PI) * 0.4f;
                 particles.SetEmitterPosition(i, new TV_3DVECTOR(PlayerState.Position.x + dx, PlayerState.Position.y + dy, 0));
                 particles.SetEmitterDirection(i, true, new TV_3DVECTOR(-PlayerState.Velocity.x, -PlayerState.Velocity.y, 0), new TV_3DVECTOR(0.5f, 0.5f, 0));
-                float g = Vector2.Dot(Vector2.Abs(PlayerState.Velocity), Vector2.One) > 0.01f ? 1 : 0;
+                float intensity = Vector2.Dot(Vector2.Abs(PlayerState.Velocity), Vector2.One) > 0.01f ? 1 : 0;
                 if (!PlayerState.Alive)
-                    g = 0;
+                    intensity = 0;
                 colorWheel += (float)elapsedTime.TotalSeconds;
                 if (colorWheel > 3)
                     colorWheel -= 3;
                 float r = MathHelper.Clamp(1.0f - Math.Abs(colorWheel - 1) + 0.3f, 0, 1);
-                float gr = MathHelper.Clamp(1.0f - Math.Abs(colorWheel - 2) + 0.3f, 0, 1);
+                float g = MathHelper.Clamp(1.0f - Math.Abs(colorWheel - 2) + 0.3f, 0, 1);
                 float b = MathHelper.Clamp(1.0f - Math.Abs(colorWheel - 3) + 0.3f, 0, 1);
-                particles.SetParticleDefaultColor(i, new TV_COLOR(r * g, gr * g, b * g, 1));
+                particles.SetParticleDefaultColor(i, new TV_COLOR(r * intensity, g * intensity, b * intensity, 1));
             }
             particles.Update();
         }
