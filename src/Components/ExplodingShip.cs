@@ -63,8 +63,7 @@ namespace TroubleInEuclidea.Components
                         fKey = 1.5f,
                         cColor = new TV_COLOR(ship.Color.r, ship.Color.g, ship.Color.b, 0),
                         fSize = new TV_3DVECTOR(1, 1, 1),
-                        vRotation = new TV_3DVECTOR(0, 0, (float)
-                            RandomHelper.Centered((MathHelper.TwoPi)))
+                        vRotation = new TV_3DVECTOR(0, 0, RandomHelper.Centered(MathHelper.TwoPi))
                     }
                 };
 

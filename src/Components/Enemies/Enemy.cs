@@ -37,7 +37,7 @@ namespace TroubleInEuclidea.Components.Enemies
             sinceSpawned += elapsedTime;
 
             if (!Ready)
-                flash = Math.Round(sinceSpawned.TotalMilliseconds / 150) % 2 == 0 ? true : false;
+                flash = Math.Round(sinceSpawned.TotalMilliseconds / 150) % 2 == 0;
 
             if (sinceSpawned.TotalSeconds > MovementDelay)
             {

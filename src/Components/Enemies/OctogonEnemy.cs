@@ -50,7 +50,7 @@ namespace TroubleInEuclidea.Components.Enemies
 
             // seek
             if (PlayerState.Alive) {
-                Velocity += new TV_2DVECTOR(direction.x, direction.y)
+                Velocity += direction
                     * Acceleration * (float)elapsedTime.TotalSeconds;
             }
             Velocity = Vector2.Clamp(

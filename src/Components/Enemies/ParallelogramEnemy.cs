@@ -46,7 +46,7 @@ namespace TroubleInEuclidea.Components.Enemies
             close = newClose;
 
             if (PlayerState.Alive)
-                Velocity += new TV_2DVECTOR(unit.x, unit.y) * Acceleration * (float)elapsedTime.TotalSeconds * proximity;
+                Velocity += unit * Acceleration * (float)elapsedTime.TotalSeconds * proximity;
 
             Velocity = Vector2.Clamp(Velocity, new TV_2DVECTOR(TerminalVelocity, TerminalVelocity) * (float)elapsedTime.TotalSeconds * proximity);
         }

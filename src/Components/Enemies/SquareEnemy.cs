@@ -39,7 +39,7 @@ namespace TroubleInEuclidea.Components.Enemies
             Velocity += new TV_2DVECTOR((float)Math.Cos(accumulator.TotalSeconds * 6), (float)Math.Sin(accumulator.TotalSeconds * 6))*(float)elapsedTime.TotalSeconds*RotateSpeed;
 
             if (PlayerState.Alive)
-                Velocity += new TV_2DVECTOR(u.x, u.y) * Acceleration * (float)elapsedTime.TotalSeconds;
+                Velocity += u * Acceleration * (float)elapsedTime.TotalSeconds;
 
             Velocity = Vector2.Clamp(Velocity, new TV_2DVECTOR(TerminalVelocity, TerminalVelocity) * (float)elapsedTime.TotalSeconds);
         }
